@@ -15,8 +15,7 @@ namespace galnevex.Blazor.Gizmox
     public class AIChatHelper
     {
         /// <summary>
-        /// _AIChatURL is only overwritten on a 200 response, so after any other reply it still
-        /// holds a URL set by an earlier call.
+        /// _AIChatURL is cleared before each send and set only on a 200 response.
         /// </summary>
         private static string _AIChatURL = "";
         private static string _AIChatToken = "";
@@ -29,6 +28,7 @@ namespace galnevex.Blazor.Gizmox
         public static void OpenViewer(string token, string apikey)
         {
             _AIChatToken = token;
+            _AIChatURL = "";
             SendToBlazor(apikey);
             if (string.IsNullOrWhiteSpace(_AIChatURL))
                 return;
@@ -59,7 +59,7 @@ namespace galnevex.Blazor.Gizmox
                 var request = new RestRequest($"settoken", Method.POST);
                 request.AddHeader("X-Api-Key", apikey);
                 // RestSharp uses this parameter's name as the body content type.
-                request.AddParameter(new Parameter() { Name = "application/json", Value = Newtonsoft.Json.JsonConvert.SerializeObject(data), Type = ParameterType.RequestBody });
+                request.AddParameter(new Parameter("application/json", Newtonsoft.Json.JsonConvert.SerializeObject(data), ParameterType.RequestBody));
 
                 var client = new RestClient(baseUrl);
                 var response = client.Execute(request);

@@ -24,7 +24,7 @@ namespace galnevex.Blazor.Gizmox
             // 
             // AspPageBox1
             // 
-            this.AspPageBox1.Dock = DockStyle.Top;
+            this.AspPageBox1.Dock = DockStyle.Fill;
             this.AspPageBox1.Location = new Point(0, 42);
             this.AspPageBox1.Name = "AspPageBox1";
             this.AspPageBox1.Path = null;

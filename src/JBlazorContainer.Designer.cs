@@ -29,7 +29,7 @@ namespace galnevex.Blazor.Gizmox
             // lblClose
             // 
             this.lblClose.Cursor = Cursors.Hand;
-            this.lblClose.Dock = DockStyle.Left;
+            this.lblClose.Dock = DockStyle.Right;
             this.lblClose.Font = new Font("Trebuchet MS", 9.75F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             this.lblClose.ForeColor = Color.White;
             this.lblClose.Location = new Point(707, 0);
@@ -42,7 +42,7 @@ namespace galnevex.Blazor.Gizmox
             // 
             // lblTitulo
             // 
-            this.lblTitulo.Dock = DockStyle.Fill;
+            this.lblTitulo.Dock = DockStyle.Top;
             this.lblTitulo.Font = new Font("Trebuchet MS", 9.75F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             this.lblTitulo.ForeColor = Color.White;
             this.lblTitulo.Location = new Point(0, 0);
@@ -55,7 +55,7 @@ namespace galnevex.Blazor.Gizmox
             // 
             // blazorContainer
             // 
-            this.blazorContainer.Dock = DockStyle.Top;
+            this.blazorContainer.Dock = DockStyle.Fill;
             this.blazorContainer.Location = new Point(0, 28);
             this.blazorContainer.Name = "blazorContainer";
             this.blazorContainer.Size = new Size(740, 404);
@@ -68,6 +68,8 @@ namespace galnevex.Blazor.Gizmox
             this.BorderStyle = BorderStyle.FixedSingle;
             this.BorderWidth = new BorderWidth(3);
             this.Controls.Add(this.blazorContainer);
+            this.lblTitulo.Controls.Add(this.lblClose);
+            this.Controls.Add(this.lblTitulo);
             this.CustomTemplate = "PopUpMove";
             this.FormBorderStyle = FormBorderStyle.None;
             this.Size = new Size(960, 509);

@@ -24,6 +24,7 @@ namespace galnevex.Blazor.Gizmox
         public void Populate(string url, string titulo)
         {
             Text = titulo;
+            lblTitulo.Text = titulo;
             // Set OnEvent on this form before calling Populate, since it is copied down here.
             blazorContainer.OnEvent = OnEvent;
             blazorContainer.Populate(url);

@@ -331,6 +331,7 @@ namespace galnevex.Blazor.Gizmox.Horario
             }
             else
             {
+                _dados.FirstDate = monday;
                 // Invoked without a null check, so a week-changed handler must be set before the
                 // page can change weeks.
                 _actionToWeekChanged(monday);
@@ -492,6 +493,7 @@ namespace galnevex.Blazor.Gizmox.Horario
             blazorContainer.Text = "BlazorContainer";
             Controls.Add(blazorContainer);
             Size = new Size(1065, 673);
+            Load += new EventHandler(MenuHorario_Load);
             ResumeLayout(false);
         }
     }

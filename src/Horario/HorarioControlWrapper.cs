@@ -1,6 +1,7 @@
 using Gizmox.WebGUI.Common.Resources;
 using Gizmox.WebGUI.Forms;
 using MilaLia.Core.Web;
+using MilaLia.Core.Web.Components;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
