@@ -27,9 +27,8 @@ namespace galnevex.Blazor.Gizmox.Tests
             Form.DialogShown += Popups.Add;
             // Under Mono, System.Web's first use in NUnit's test domain swaps in a configuration
             // without this test's appSettings: the setting is given back as a Web.config holds it.
-            System.Web.HttpUtility.UrlEncode("");
-            if (ConfigurationManager.AppSettings["ManuaisUrl"] == null)
-                ConfigurationManager.AppSettings.Set("ManuaisUrl", BaseUrl);
+            System.Web.HttpUtility.UrlEncode(BaseUrl);
+            ConfigurationManager.AppSettings.Set("ManuaisUrl", BaseUrl);
         }
 
         [OneTimeTearDown]
