@@ -1,6 +1,6 @@
 /*
  * Opens the virtual assistant chat after registering an access token with the chat service.
- * OpenViewer stores the token in static state and calls SendToBlazor, which posts it as JSON with
+ * OpenViewer stores the token in per-thread state and calls SendToBlazor, which posts it as JSON with
  * the API key header and, on HTTP 200, builds the chat URL from the response body. The popup opens
  * only when that URL is not blank.
  */
@@ -15,9 +15,12 @@ namespace galnevex.Blazor.Gizmox
     public class AIChatHelper
     {
         /// <summary>
-        /// _AIChatURL is cleared before each send and set only on a 200 response.
+        /// _AIChatURL is cleared before each send and set only on a 200 response. Both fields are
+        /// per thread, so sessions opening their chats at the same time don't share them.
         /// </summary>
+        [ThreadStatic]
         private static string _AIChatURL = "";
+        [ThreadStatic]
         private static string _AIChatToken = "";
 
         /// <summary>

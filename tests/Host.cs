@@ -24,7 +24,7 @@ namespace galnevex.Blazor.Gizmox.Tests
             Server = new BlazorServerStub(BaseUrl, ApiKey);
             Config.GetBlazorURL = () => BaseUrl;
             Config.GetHorarioApiKey = () => ApiKey;
-            Form.DialogShown += Popups.Add;
+            Form.DialogShown += popup => { lock (Popups) Popups.Add(popup); };
             // Under Mono, System.Web's first use in NUnit's test domain swaps in a configuration
             // without this test's appSettings: the setting is given back as a Web.config holds it.
             System.Web.HttpUtility.UrlEncode(BaseUrl);

@@ -3,6 +3,7 @@ using NUnit.Framework;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using Gizmox.WebGUI.Forms;
 
 namespace galnevex.Blazor.Gizmox.Tests
@@ -99,6 +100,15 @@ namespace galnevex.Blazor.Gizmox.Tests
             Host.Popups.Clear();
             AIChatHelper.OpenViewer("token-2", "chave-errada");
             Assert.That(Host.Popups, Is.Empty);
+
+            // Sessions of the web application open their chats at the same time, five rounds in step.
+            var tokens = Enumerable.Range(0, 20).Select(i => "sessao-" + i).ToList();
+            var start = new Barrier(tokens.Count);
+            var sessions = tokens.Select(t => new Thread(() => { for (var n = 0; n < 5; n++) { start.SignalAndWait(); AIChatHelper.OpenViewer(t, Host.ApiKey); } })).ToList();
+            sessions.ForEach(s => s.Start());
+            sessions.ForEach(s => s.Join());
+            var opened = Host.Popups.Select(p => Host.Server.Tokens[Host.WrappedUrl(Host.Find<BlazorAspxBox>(p)).Split('=').Last()]);
+            Assert.That(opened, Is.EquivalentTo(tokens.SelectMany(t => Enumerable.Repeat(t, 5))));
         }
 
         [Test]
