@@ -38,7 +38,7 @@ namespace galnevex.Blazor.Gizmox
             this.lblClose.TabIndex = 1;
             this.lblClose.Text = "X";
             this.lblClose.TextAlign = ContentAlignment.MiddleCenter;
-            this.lblClose.Click += new System.EventHandler(this.Label2_Click);
+            this.lblClose.Click += new System.EventHandler(this.LblClose_Click);
             // 
             // lblTitulo
             // 

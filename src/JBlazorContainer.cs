@@ -30,7 +30,7 @@ namespace galnevex.Blazor.Gizmox
             blazorContainer.Populate(url);
         }
 
-        private void Label2_Click(object sender, EventArgs e)
+        private void LblClose_Click(object sender, EventArgs e)
         {
             Close();
             Dispose();
