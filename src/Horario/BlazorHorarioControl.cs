@@ -59,7 +59,7 @@ namespace galnevex.Blazor.Gizmox.Horario
             _dados.WorkEndHour = endWorkHour;
         }
 
-        private void MenuHorario_Load(object sender, EventArgs e)
+        private void BlazorHorarioControl_Load(object sender, EventArgs e)
         {
             AllowDragDrop(false);
         }
@@ -493,7 +493,7 @@ namespace galnevex.Blazor.Gizmox.Horario
             blazorContainer.Text = "BlazorContainer";
             Controls.Add(blazorContainer);
             Size = new Size(1065, 673);
-            Load += new EventHandler(MenuHorario_Load);
+            Load += new EventHandler(BlazorHorarioControl_Load);
             ResumeLayout(false);
         }
     }
