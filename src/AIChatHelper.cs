@@ -59,7 +59,7 @@ namespace galnevex.Blazor.Gizmox
                 var baseUrl = url.Trim('/') + "/api/notifiers/aichat/";
                 var data = new { Token = _AIChatToken };
 
-                var request = new RestRequest($"settoken", Method.POST);
+                var request = new RestRequest("settoken", Method.POST);
                 request.AddHeader("X-Api-Key", apikey);
                 // RestSharp uses this parameter's name as the body content type.
                 request.AddParameter(new Parameter("application/json", Newtonsoft.Json.JsonConvert.SerializeObject(data), ParameterType.RequestBody));
@@ -68,8 +68,8 @@ namespace galnevex.Blazor.Gizmox
                 var response = client.Execute(request);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    var xlsName = response.Content;  // raw content as string
-                    _AIChatURL = $"{url.Trim('/')}/aichat?Id={xlsName}";
+                    var chatId = response.Content;  // raw content as string
+                    _AIChatURL = $"{url.Trim('/')}/aichat?Id={chatId}";
                 }
             }
             catch (Exception)
